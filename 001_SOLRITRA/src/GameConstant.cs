@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class GameConstant : MonoBehaviour {
+
+	public static bool soomlaInit=false;
+}
