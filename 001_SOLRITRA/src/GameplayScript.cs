@@ -120,6 +120,13 @@ public class GameplayScript : MonoBehaviour {
 		print(selectedCarr);
 	}
 
+	public void StartButtonClicked(){
+		Time.timeScale=1f;
+		isGameStarted=true;
+		ShowGameButtons();
+		GameObject.Find("ObjectiveDialogue").SetActive(false);
+	}
+
 	public void HideGameButtons(){
 		foreach (GameObject obj in GameButtons) {
 			obj.SetActive(false);

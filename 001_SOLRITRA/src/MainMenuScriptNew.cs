@@ -54,6 +54,7 @@ public class MainMenuScriptNew : MonoBehaviour {
 			obj.SetActive(false);
 		}
 		Selections[1].SetActive(true);
+		isPlay=true;
 	}
 	
 	void Update(){

@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
+using System.Collections;
 
 public class MiscellaneousScrpt : MonoBehaviour {
 	
@@ -91,20 +92,20 @@ public class MiscellaneousScrpt : MonoBehaviour {
 			IsEnergy=false;
 			Invoke("ActiveEnergyAgain",1f);
 			col.gameObject.SetActive(false);
-			// ActiveObjectAgain takes a parameter, so this Invoke cannot pass the object to it.
-			Invoke("ActiveObjectAgain",2f);
+			// The picked object comes back 2 s later.
+			StartCoroutine(ActiveObjectAgain(col.gameObject));
 		}
 		if(col.gameObject.tag=="TimePicker"){
 			IsTime=false;
 			Invoke("ActiveTimeAgain",1f);
 			col.gameObject.SetActive(false);
-			Invoke("ActiveObjectAgain",2f);
+			StartCoroutine(ActiveObjectAgain(col.gameObject));
 		}
 
 		if(col.gameObject.tag=="Coins"){
 			coins++;
 			col.gameObject.SetActive(false);
-			Invoke("ActiveObjectAgain",2f);
+			StartCoroutine(ActiveObjectAgain(col.gameObject));
 		}
 
 		// This runs on any CheckPoint contact while IsNitro is false. It opens the gate, shows the
@@ -131,7 +132,8 @@ public class MiscellaneousScrpt : MonoBehaviour {
 
 	}
 
-	void ActiveObjectAgain(GameObject obj){
+	IEnumerator ActiveObjectAgain(GameObject obj){
+		yield return new WaitForSeconds(2f);
 		print("Active Game Again");
 		obj.SetActive(true);
 	}

@@ -4,7 +4,7 @@ using System;
 
 namespace SOLRITRA {
     public static class RHelperFunctions {
-        public static NavigationDirections DirectionToNavigation(MenuOrientation orientation
+        public static NavigationDirections DirectionToNavigation(this MenuOrientation orientation
             , ScreenDirections direction) {
 			// Left and Right are checked here; every other value, including any unlisted one,
 			// falls to the vertical branch.
@@ -22,7 +22,7 @@ namespace SOLRITRA {
 		/// <summary>
 		/// Inverse of DirectionToNavigation for the same orientation.
 		/// </summary>
-		public static ScreenDirections NavigationToDirection(MenuOrientation orientation, NavigationDirections direction) {
+		public static ScreenDirections NavigationToDirection(this MenuOrientation orientation, NavigationDirections direction) {
             switch (direction) {
 				case NavigationDirections.MainBack: return orientation == MenuOrientation.Horizontal ? ScreenDirections.Left : ScreenDirections.Up;
 				case NavigationDirections.MainForward: return orientation == MenuOrientation.Horizontal ? ScreenDirections.Right : ScreenDirections.Down;

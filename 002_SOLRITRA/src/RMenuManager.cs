@@ -735,7 +735,7 @@ namespace SOLRITRA
                         // index 3 and no wrap, the answer is false.
                         if (index == menuSettings.primaryMenus.Count)
                         {
-                            if (menuSettings.primaryMenuWrap)
+                            if (menuSettings.primaryMenuWrap && (primeIndex != 0))
                                 index = 0;
                             else
                                 break;
@@ -756,7 +756,7 @@ namespace SOLRITRA
                     {
                         if (index == -1)
                         {
-                            if (menuSettings.primaryMenuWrap)
+                            if (menuSettings.primaryMenuWrap && (primeIndex != menuSettings.primaryMenus.Count - 1))
                                 index = menuSettings.primaryMenus.Count - 1;
                             else
                                 break;
@@ -788,7 +788,7 @@ namespace SOLRITRA
                         // primary.
                         if (index == menuSettings.primaryMenus[primeIndex].subMenus.Count)
                         {
-                            if (menuSettings.subMenuWrap)
+                            if (menuSettings.subMenuWrap && (subIndex != -1))
                                 index = -1;
                             else
                                 return false;
@@ -935,7 +935,7 @@ namespace SOLRITRA
                 // from a primary menu, which the subToNextPrimary check requires.
                 if ((activeMenu is SubRMenu) && (pIndex != primeIndex))
                 {
-                    int num = SubMenuDistance(subIndex, -1);
+                    int num = SubMenuDistance(primeIndex, subIndex, -1);
                     NavigationDirections direction = NavigationDirections.AltForward;
                     if (num < 0)
                         direction = NavigationDirections.AltBack;
@@ -953,7 +953,7 @@ namespace SOLRITRA
                         navQueue.Add(direction);
                 }
 
-                if (sIndex != -1)
+                if ((sIndex != -1) || (pIndex == primeIndex))
                 {
                     int startIndex;
                     // When the target is in the current column, counting starts from the current
@@ -964,10 +964,7 @@ namespace SOLRITRA
                     else
                         startIndex = -1;
 
-                    // This is measured in the column of the current primeIndex, not pIndex,
-                    // because SubMenuDistance reads primeIndex. When changing columns, the count
-                    // uses the current column's sub menus.
-                    int num = SubMenuDistance(startIndex, sIndex);
+                    int num = SubMenuDistance(pIndex, startIndex, sIndex);
                     NavigationDirections direction = NavigationDirections.AltForward;
                     if (num < 0)
                         direction = NavigationDirections.AltBack;
@@ -1069,10 +1066,10 @@ namespace SOLRITRA
                     while (index != primeIndex)
                     {
                         // This nested if without braces pairs the else with the inner if: break
-                        // happens only when wrap is off. The same shape is repeated in the other
-                        // three scans below.
+                        // happens when wrap is off or would land back on the start. The same shape
+                        // is repeated in the other three scans below.
                         if (index == menuSettings.primaryMenus.Count)
-                            if (menuSettings.primaryMenuWrap)
+                            if (menuSettings.primaryMenuWrap && (primeIndex != 0))
                                 index = 0;
                             else
                                 break;
@@ -1094,7 +1091,7 @@ namespace SOLRITRA
                     while (index != primeIndex)
                     {
                         if (index == -1)
-                            if (menuSettings.primaryMenuWrap)
+                            if (menuSettings.primaryMenuWrap && (primeIndex != menuSettings.primaryMenus.Count - 1))
                                 index = menuSettings.primaryMenus.Count - 1;
                             else
                                 break;
@@ -1123,7 +1120,7 @@ namespace SOLRITRA
                     while (index != subIndex)
                     {
                         if (index == menuSettings.primaryMenus[primeIndex].subMenus.Count)
-                            if (menuSettings.subMenuWrap)
+                            if (menuSettings.subMenuWrap && (subIndex != -1))
                                 index = -1;
                             else
                                 break;
@@ -1184,6 +1181,7 @@ namespace SOLRITRA
         /// <param name="transitionOptions">Transition options to change the transition behavior</param>
         private IEnumerator TransitionToNextMenu(RTransitionOptions transitionOptions)
         {
+            RTransitionOptions requestedOptions = transitionOptions;
             while (navQueue.Count > 0)
             {
                 int nextPrimeIndex = primeIndex;
@@ -1203,13 +1201,11 @@ namespace SOLRITRA
                     // extra menu takes priority, then any move into or out of a sub menu within
                     // the same column, then the primary options. Options passed in with a real
                     // type are kept for every step.
+                    transitionOptions = requestedOptions;
                     if (transitionOptions.transitionType == TransitionTypes.None)
                     {
                         if (!transitionSettings.skipNavTransitions)
                         {
-                            // The options reassigned here stay assigned for the following loop
-                            // passes. After the first step the type is seldom None again, so later
-                            // steps reuse the options chosen for the first step.
                             if (currentExtra != null)
                                 transitionOptions = transitionSettings.extraMenuTransitionOptions;
                             else if ((nextMenu is SubRMenu) ||
@@ -1663,7 +1659,7 @@ namespace SOLRITRA
                     {
                         // This passes preferForward = false, so a tie in wrapped sub menu distance
                         // animates backward. NavigateToMenu instead breaks ties forward.
-                        int distance = SubMenuDistance(fromSub, toSub, false);
+                        int distance = SubMenuDistance(fromPrime, fromSub, toSub, false);
                         if (distance < 0)
                             direction = NavigationDirections.AltBack;
                         else
@@ -1790,16 +1786,13 @@ namespace SOLRITRA
         /// direction should be preferred? If true, will be prefer the higher index as a positive number.
         /// </param>
         /// <param name="includeDisabled">should the manager be naive to the current state of the menus</param>
-        private int SubMenuDistance(int startIndex, int endIndex, bool preferForward = true,
+        private int SubMenuDistance(int primaryIndex, int startIndex, int endIndex, bool preferForward = true,
             bool includeDisabled = false)
         {
-            // This always measures inside the column of the current primeIndex, so both indices
+            // This always measures inside the column of primaryIndex, so both indices
             // must belong to that column.
-            List<SubRMenu> subMenus = menuSettings.primaryMenus[primeIndex].subMenus;
-            // A column with exactly one sub menu returns 0 here even from -1 to 0. When
-            // NavigateToMenu targets the single sub menu of another column, this adds no Alt move
-            // for it.
-            if (startIndex == endIndex || subMenus.Count < 2)
+            List<SubRMenu> subMenus = menuSettings.primaryMenus[primaryIndex].subMenus;
+            if (startIndex == endIndex || subMenus.Count < 1)
                 return 0;
             else if (startIndex < -1 || endIndex < -1)
             {
@@ -2243,17 +2236,17 @@ namespace SOLRITRA
 
             [TooltipAttribute("The default transition options for the primary menus, if not overridden.")]
             [SerializeField]
-            public RTransitionOptions primaryMenuTransitionOptions = new RTransitionOptions(TransitionTypes.Shutter,
+            public RTransitionOptions primaryMenuTransitionOptions = new RTransitionOptions(TransitionTypes.Rotate,
                 RotationalTransitionOptions.Rotate30, 1);
 
             [TooltipAttribute("The default transition options for the sub menus, if not overridden.")]
             [SerializeField]
-            public RTransitionOptions subMenuTransitionOptions = new RTransitionOptions(TransitionTypes.Shutter,
+            public RTransitionOptions subMenuTransitionOptions = new RTransitionOptions(TransitionTypes.Rotate,
                 RotationalTransitionOptions.Rotate30, 1);
 
             [TooltipAttribute("The default transition options for the extra menus, if not overridden.")]
             [SerializeField]
-            public RTransitionOptions extraMenuTransitionOptions = new RTransitionOptions(TransitionTypes.Shutter,
+            public RTransitionOptions extraMenuTransitionOptions = new RTransitionOptions(TransitionTypes.Rotate,
                 RotationalTransitionOptions.Rotate30, 1);
 
             /// <summary>

@@ -598,7 +598,7 @@ namespace SOLRITRA
 			float timer = 0f;
 			while (timer <= transitionOptions.transitionTime)
 			{
-				cameraTransform.localPosition = Vector3.Lerp(startPosition, endPosition, timer);
+				cameraTransform.localPosition = Vector3.Lerp(startPosition, endPosition, timer / transitionOptions.transitionTime);
 				yield return null;
 				timer += Time.deltaTime;
 			}
@@ -717,7 +717,7 @@ namespace SOLRITRA
 			{
 				// We don't want to translate the camera localPosition with respect to the origin in order for space consistency for the transition
 				if (convex == false)
-					cameraTransform.Rotate(axis, degrees * transitionMultiplier * (step - lastStep), Space.Self);
+					cameraTransform.Rotate(axis, degrees * transitionMultiplier * (step - lastStep), Space.World);
 				else
 					cameraTransform.RotateAround(convexCenterPoint, axis, degrees * transitionMultiplier * (step - lastStep));
 

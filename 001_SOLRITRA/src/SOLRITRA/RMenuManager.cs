@@ -616,10 +616,10 @@ namespace SOLRITRA
 
                 // Since there can only be one navigation direction, the opposite direction of the extra menu is just the main direction
                 // of whichever menu type it is, plus the appropriate forward or back designation based on the transition direction.
-                    if (currentExtra.transitionDirection == ScreenDirections.Up)
-                        options = options & (~NavigationDirections.ForwardValues);
+                    if (currentExtra.transitionDirection == ExtraRMenu.Direction.Forward)
+                        options = options & (~NavigationDirections.Forward);
                     else
-                        options = options & (~NavigationDirections.BackValues);
+                        options = options & (~NavigationDirections.Back);
 
                 // If the current menu was reached via the main path, it will take the user to the first menu in the SUB path, and vice-versa.
                 if (navDirection == options) return true;
@@ -631,7 +631,7 @@ namespace SOLRITRA
 
             // Now that we know there are no extra menus, and using the MenuOrientation to get a current direction, move the menu in that direction
             #region PRIMARY DIRECTIONS
-            if ((NavigationDirections.MainValues & navDirection) == navDirection)
+            if ((NavigationDirections.Main & navDirection) == navDirection)
             {
                 // If the user is in the sub menu path and trying to get to a primary menu, return false.
                 if (!menuSettings.subToNextPrimary && activeMenu is SubRMenu)
@@ -931,10 +931,10 @@ namespace SOLRITRA
 
                 // Since there can only be one navigation direction, the opposite direction of the extra menu is just the main direction
                 // of whichever menu type it is, plus the appropriate forward or back designation based on the transition direction.
-                if (currentExtra.transitionDirection == ScreenDirections.Up)
-                    options = options & (~NavigationDirections.ForwardValues);
+                if (currentExtra.transitionDirection == ExtraRMenu.Direction.Forward)
+                    options = options & (~NavigationDirections.Forward);
                 else
-                    options = options & (~NavigationDirections.BackValues);
+                    options = options & (~NavigationDirections.Back);
 
                 // If the current menu was reached via the main path, it will take the user to the first menu in the SUB path, and vice-versa.
                 if (direction == options)
@@ -954,7 +954,7 @@ namespace SOLRITRA
 
             // Now that we know there are no extra menus, and using the MenuOrientation to get a current direction, move the menu in that direction
             #region PRIMARY DIRECTIONS
-            if ((NavigationDirections.MainValues & direction) == direction)
+            if ((NavigationDirections.Main & direction) == direction)
             {
                 // If the user is in the sub menu path and trying to get to a primary menu, return false.
                 if (!menuSettings.subToNextPrimary && activeMenu is SubRMenu)
@@ -1366,10 +1366,10 @@ namespace SOLRITRA
             // removed, so the two animations mirror each other.
             if (menu == null)
             {
-                if (currentExtra.transitionDirection == ScreenDirections.Up)
-                    direction = direction & (~NavigationDirections.ForwardValues);
+                if (currentExtra.transitionDirection == ExtraRMenu.Direction.Forward)
+                    direction = direction & (~NavigationDirections.Forward);
                 else
-                    direction = direction & (~NavigationDirections.BackValues);
+                    direction = direction & (~NavigationDirections.Back);
 
                 // If we are backing out, reopen the parent primary or sub-menu that was previously open
                 screenManager.SetToTransitionScreen(activeMenu.transform);
@@ -1378,10 +1378,10 @@ namespace SOLRITRA
             else
             {
                 // Move in the direction of the stored extra enu settings
-                if (menu.transitionDirection == ScreenDirections.Up)
-                    direction = direction & (~NavigationDirections.BackValues);
+                if (menu.transitionDirection == ExtraRMenu.Direction.Forward)
+                    direction = direction & (~NavigationDirections.Back);
                 else
-                    direction = direction & (~NavigationDirections.ForwardValues);
+                    direction = direction & (~NavigationDirections.Forward);
 
                 screenManager.SetToTransitionScreen(menu.transform);
                 menu.gameObject.SetActive(true);
@@ -2061,15 +2061,15 @@ namespace SOLRITRA
 
             [SerializeField]
             [Tooltip("The default transition options for the primary menus, if not overridden.")]
-            public RTransitionOptions primaryMenuTransitionOptions = new RTransitionOptions(TransitionTypes.Rotational, RotationalTransitionOptions.Rotate30, 1.0f);
+            public RTransitionOptions primaryMenuTransitionOptions = new RTransitionOptions(TransitionTypes.Rotate, RotationalTransitionOptions.Rotate30, 1.0f);
 
             [SerializeField]
             [Tooltip("The default transition options for the sub menus, if not overridden.")]
-            public RTransitionOptions subMenuTransitionOptions = new RTransitionOptions(TransitionTypes.Rotational, RotationalTransitionOptions.Rotate30, 1.0f);
+            public RTransitionOptions subMenuTransitionOptions = new RTransitionOptions(TransitionTypes.Rotate, RotationalTransitionOptions.Rotate30, 1.0f);
 
             [SerializeField]
             [Tooltip("The default transition options for the extra menus, if not overridden.")]
-            public RTransitionOptions extraMenuTransitionOptions = new RTransitionOptions(TransitionTypes.Rotational, RotationalTransitionOptions.Rotate30, 1.0f);
+            public RTransitionOptions extraMenuTransitionOptions = new RTransitionOptions(TransitionTypes.Rotate, RotationalTransitionOptions.Rotate30, 1.0f);
 
             [Tooltip("Maximum number of navigation movements that can be queued at once.")]
             [Range(0, 4)]

@@ -27,7 +27,7 @@ namespace SOLRITRA.NavigationCommands
 		//Transition to the target menu with a straight transition effect
 		public void GoToMenu_StraightTransition(AbstractRMenu menu)
 		{
-			menuManager.GoToMenu(menu, new RTransitionOptions(TransitionTypes.Straight,1f));
+			menuManager.GoToMenu(menu, new RTransitionOptions(TransitionTypes.Linear,1f));
 		}
 	}
 }

@@ -3,7 +3,7 @@ namespace SOLRITRA.NavigationCommands
 	public class RNC_GoToMenu_Fixed : RNavigationCommand 
 	{
 		public ScreenDirections transitionDirection;
-		public RTransitionOptions transitionOptions = new RTransitionOptions(TransitionTypes.Straight,RotationalTransitionOptions.Rotate30 ,1f);
+		public RTransitionOptions transitionOptions = new RTransitionOptions(TransitionTypes.Linear,RotationalTransitionOptions.Rotate30 ,1f);
 		
 		public void GoToMenu(AbstractRMenu menu)
 		{

@@ -1,0 +1,6 @@
+public static class GamePlayScene
+{
+	public static void Build()
+	{
+	}
+}

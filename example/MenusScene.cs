@@ -1,0 +1,6 @@
+public static class MenusScene
+{
+	public static void Build()
+	{
+	}
+}
