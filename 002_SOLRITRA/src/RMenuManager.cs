@@ -1238,6 +1238,7 @@ namespace SOLRITRA
                     {
                         currentExtra.gameObject.SetActive(false);
                         currentExtra = null;
+                        ActiveMenuChangedEvent.Invoke();
                     }
                     else
                         activeMenu.gameObject.SetActive(false);

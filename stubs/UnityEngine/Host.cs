@@ -177,6 +177,9 @@ namespace UnityStandIn
 			if (!go.activeInHierarchy) return go.name + " is inactive";
 			if (!button.enabled) return go.name + " is disabled";
 			if (!button.interactable) return go.name + " is not interactable";
+			// A disabled canvas draws nothing below it, so nothing there can be pressed.
+			for (Transform t = go.transform; t != null; t = t.parent)
+				if (t.GetComponent<Canvas>() is Canvas c && !c.enabled) return go.name + " is on a hidden canvas";
 			Guard(() => button.onClick.Invoke());
 			ApplyPendingLoad();
 			return null;

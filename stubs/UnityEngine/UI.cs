@@ -35,8 +35,10 @@ namespace UnityEngine.Events
 		{
 			foreach (var p in persistent.ToList())
 			{
-				MethodInfo m = p.target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
-					.First(x => x.Name == p.method && x.GetParameters().Length == p.args.Length);
+				// As Unity's stored argument type does, the arguments' types pick among overloads of one count.
+				var named = p.target.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+					.Where(x => x.Name == p.method && x.GetParameters().Length == p.args.Length).ToList();
+				MethodInfo m = named.FirstOrDefault(x => x.GetParameters().Zip(p.args, (q, a) => a == null || q.ParameterType.IsInstanceOfType(a)).All(ok => ok)) ?? named.First();
 				m.Invoke(p.target, p.args);
 			}
 			foreach (var l in listeners.ToList()) l();
