@@ -11,7 +11,6 @@ namespace UnityEngine
 	{
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; }
-		public static float unscaledTime { get; internal set; }
 		public static float unscaledDeltaTime { get; internal set; }
 		public static float timeScale { get; set; } = 1f;
 	}
@@ -44,7 +43,6 @@ namespace UnityEngine
 	public static class Application
 	{
 		public static int loadedLevel => Host.CurrentSceneIndex;
-		public static string loadedLevelName => Host.CurrentSceneName;
 		public static void LoadLevel(string name) => Host.RequestLoad(name);
 		public static void LoadLevel(int index) => Host.RequestLoad(index);
 		public static void OpenURL(string url) => Host.Report("url: " + url);
@@ -59,8 +57,6 @@ namespace UnityEngine
 		public static int GetInt(string key, int defaultValue) =>
 			values.TryGetValue(key, out string v) && int.TryParse(v, out int i) ? i : defaultValue;
 		public static void SetInt(string key, int value) { values[key] = value.ToString(); Save(); }
-		public static bool HasKey(string key) => values.ContainsKey(key);
-		public static void DeleteAll() { values.Clear(); Save(); }
 		public static void Save()
 		{
 			if (file != null) System.IO.File.WriteAllLines(file, values.Select(p => p.Key + "=" + p.Value));
@@ -111,7 +107,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled { get; set; } = true;
-		public bool isTrigger { get; set; }
 	}
 
 	public class BoxCollider : Collider
@@ -195,7 +190,6 @@ namespace UnityEngine
 	{
 		public float alpha { get; set; } = 1f;
 		public bool interactable { get; set; } = true;
-		public bool blocksRaycasts { get; set; } = true;
 	}
 
 	public class Camera : Behaviour
@@ -203,7 +197,6 @@ namespace UnityEngine
 		public float fieldOfView { get; set; } = 60f;
 		public bool orthographic { get; set; }
 		public float farClipPlane { get; set; } = 1000f;
-		public float nearClipPlane { get; set; } = 0.3f;
 		public float aspect => (float)Screen.width / Screen.height;
 
 		public static Camera main => Host.SceneObjects().Where(g => g.activeInHierarchy && g.CompareTag("MainCamera"))

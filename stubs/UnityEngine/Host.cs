@@ -61,7 +61,7 @@ namespace UnityStandIn
 			current = new SceneData();
 			scenes.Clear(); invokes.Clear(); routines.Clear(); fades.Clear(); Log.Clear();
 			pendingLoad = null; frame = 0; building = false; QuitRequested = false;
-			Time.time = Time.deltaTime = Time.unscaledTime = Time.unscaledDeltaTime = 0; Time.timeScale = 1;
+			Time.time = Time.deltaTime = Time.unscaledDeltaTime = 0; Time.timeScale = 1;
 			Screen.SetResolution(1280, 720, false); Screen.dpi = 96;
 			Input.down = Input.up = Input.held = false; Input.keysDown.Clear(); Input.mousePosition = Vector3.zero;
 			PlayerPrefs.values.Clear(); PlayerPrefs.file = null;
@@ -123,7 +123,6 @@ namespace UnityStandIn
 		{
 			frame++;
 			Time.unscaledDeltaTime = realDelta;
-			Time.unscaledTime += realDelta;
 			Time.deltaTime = realDelta * Time.timeScale;
 			Time.time += Time.deltaTime;
 			var list = Behaviours().ToList();
@@ -166,7 +165,6 @@ namespace UnityStandIn
 
 		public static void MouseDown(Vector2 position) { Input.mousePosition = position; Input.down = Input.held = true; }
 		public static void MouseUp(Vector2 position) { Input.mousePosition = position; Input.up = true; Input.held = false; }
-		public static void MouseMove(Vector2 position) { Input.mousePosition = position; }
 		public static void KeyDown(KeyCode key) => Input.keysDown.Add(key);
 
 		/// <summary>Runs the Button's onClick; returns why it was refused, or null.</summary>

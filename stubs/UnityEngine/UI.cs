@@ -25,7 +25,6 @@ namespace UnityEngine.Events
 
 		public void AddListener(UnityAction call) => listeners.Add(call);
 		public void RemoveListener(UnityAction call) => listeners.Remove(call);
-		public void RemoveAllListeners() => listeners.Clear();
 
 		/// <summary>The stand-in's way to set a call in the scene, as Unity's inspector does.</summary>
 		public void AddPersistentListener(Object target, string method, params object[] args) =>
@@ -119,7 +118,6 @@ namespace UnityEngine.SceneManagement
 	public static class SceneManager
 	{
 		public static void LoadScene(string sceneNameOrPath) => Host.RequestLoad(sceneNameOrPath);
-		public static void LoadScene(int buildIndex) => Host.RequestLoad(buildIndex);
 		public static Scene GetSceneAt(int index) => new Scene
 		{
 			name = Host.CurrentSceneName, path = Host.ScenePath(Host.CurrentSceneName), buildIndex = Host.CurrentSceneIndex
