@@ -1,4 +1,4 @@
-// The Menus scene, built from 002_SOLRITRA's real classes: a camera with the menu system under it, four
+// The Menus scene, built from 002_SOLRITRA's real classes: the menu system with its camera under it, four
 // primary menus with their sub menus and an extra menu, and one button for every navigation command.
 extern alias menus;
 using menus::SOLRITRA;
@@ -11,10 +11,10 @@ public static class MenusScene
 {
 	public static void Build()
 	{
-		Camera cam = Add<Camera>("MenuCamera");
+		GameObject system = Obj("MenuSystem");
+		Camera cam = Add<Camera>("MenuCamera", system);
 		cam.tag = "MainCamera";
-		// RequireComponent adds the RScreenManager; it finds the camera in its parents and makes the screens.
-		GameObject system = Obj("MenuSystem", cam.gameObject);
+		// RequireComponent adds the RScreenManager; it finds the camera in its children and makes the screens.
 		RMenuManager manager = system.AddComponent<RMenuManager>();
 		manager.MenuSystemOpenedEvent.AddListener(() => Debug.Log("menu system opened"));
 		manager.MenuSystemClosedEvent.AddListener(() => Debug.Log("menu system closed"));

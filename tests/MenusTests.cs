@@ -137,6 +137,13 @@ public class MenusTests : IDisposable
 		// To the only sub menu of another column (slip 3).
 		Assert.Equal(new[] { "Options:move", "OptionsAudio:move" }, Steps(2.5f, "click AutoNavStraight"));
 		Assert.True(AtRest());
+		// Turned off in the middle of a run and opened again, the system takes moves again.
+		Play.Do("click AutoNav", "wait 0.3");
+		Play.Obj("MenuSystem").SetActive(false);
+		Play.Obj("MenuSystem").SetActive(true);
+		Play.Do("click Open", "wait 1.2");
+		Assert.False(Play.Get<Canvas>("TransitionScreen").enabled);
+		Assert.Equal(new[] { "Shop:turn" }, Steps(1.2f, "click ArrowRight"));
 	}
 
 	[Fact]
@@ -245,20 +252,21 @@ public class MenusTests : IDisposable
 		Open();
 		var types = new[] { TransitionTypes.Linear, TransitionTypes.LinearAndSkip, TransitionTypes.Diagonal, TransitionTypes.DiagonalAndSkip,
 			TransitionTypes.Rotate, TransitionTypes.RotateAndSkip, TransitionTypes.ConvexRotate, TransitionTypes.ConvexRotateAndSkip };
-		var mid = new Dictionary<TransitionTypes, (Vector3 at, float turn)>();
+		var mid = new Dictionary<TransitionTypes, (Vector3 at, float turn, Vector3 seen)>();
 		string[] cycle = { "Shop", "Options", "Home" };
 		for (int i = 0; i < types.Length; i++)
 		{
 			Manager.transitionSettings.primaryMenuTransitionOptions = new RTransitionOptions(types[i], 1f);
 			Play.Do("click ArrowRight", "wait 0.5");
-			mid[types[i]] = (Cam.localPosition, Turn());
+			mid[types[i]] = (Cam.localPosition, Turn(), Cam.InverseTransformPoint(Play.Obj("PrimaryScreen").transform.position));
 			Play.Do("wait 0.7");
 			Assert.Equal(cycle[i % 3], OnScreen());
 			Assert.True(AtRest());
 		}
 		// Halfway: straight moves go right, diagonal ones down as well, rotations turn in place, convex ones
-		// swing; each skip goes twice as far, or turns twice as much.
+		// swing; each skip goes twice as far, or turns twice as much. The screens stay, so the camera sees them go by.
 		Assert.True(mid[TransitionTypes.Linear].at.x > 100 && mid[TransitionTypes.Linear].at.y == 0 && mid[TransitionTypes.Linear].turn == 0);
+		Assert.True(mid[TransitionTypes.Linear].seen.x < -100);
 		Assert.True(mid[TransitionTypes.Diagonal].at.x > 100 && mid[TransitionTypes.Diagonal].at.y < -50);
 		Assert.True(mid[TransitionTypes.Rotate].at == Vector3.zero && mid[TransitionTypes.Rotate].turn > 10);
 		Assert.True(mid[TransitionTypes.ConvexRotate].at.magnitude > 10 && mid[TransitionTypes.ConvexRotate].turn > 10);
@@ -347,7 +355,7 @@ public class MenusTests : IDisposable
 		Open();
 		var rig = new GameObject("MenuRig");
 		rig.transform.rotation = Quaternion.Euler(0, 0, 90);
-		Cam.SetParent(rig.transform, false);
+		Play.Obj("MenuSystem").transform.SetParent(rig.transform, false);
 		// Turning right, the canvas went round the world's up axis, so the camera's view must stay level.
 		Play.Do("click ArrowRight", "wait 0.5");
 		Vector3 view = Cam.rotation * Vector3.forward;

@@ -222,10 +222,11 @@ namespace SOLRITRA
                 currentExtra = null;
             }
 
-            // This resets the flag directly. Coroutines from before the disable were stopped when
+            // This resets the flags directly. Coroutines from before the disable were stopped when
             // the object was disabled, so a stale true would otherwise block every later
-            // transition.
+            // transition or move.
             transitioning = false;
+            autoNavigating = false;
 
             navQueue.Clear();
 

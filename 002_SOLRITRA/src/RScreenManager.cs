@@ -105,14 +105,13 @@ namespace SOLRITRA
 		/// </summary>
 		private void Awake()
 		{
-			if (guiCamera == null)	// if the user didn't assign one, just use whatever camera is in the parents
-				guiCamera = GetComponentInParent<Camera>();
+			if (guiCamera == null)	// if the user didn't assign one, just use whatever camera is in the children (a parent camera would carry the screens along)
+				guiCamera = GetComponentInChildren<Camera>();
 
-			if (guiCamera == null)	// if there was no assigned camera and none in the parents
+			if (guiCamera == null)	// if there was no assigned camera and none in the children
 			{
 				Debug.LogError("RScreenManager requires an assigned camera to function properly.");
-				// Deactivating here also runs OnDisable. That method touches fields InitScreens
-				// has not set yet.
+				// Deactivating here also runs OnDisable, which finds nothing set up and returns.
 				gameObject.SetActive(false);
 				return;
 			}
@@ -144,6 +143,15 @@ namespace SOLRITRA
 		/// </summary>
 		private void OnDisable()
 		{
+			// Nothing was set up if Awake found no camera.
+			if (cameraTransform == null)
+				return;
+
+			// Disabling stops a running transition or push, so their flags and the transition
+			// canvas are cleared here.
+			transitioning = false;
+			transitionScreenCanvas.enabled = false;
+			pushingScreen = false;
 			currentPushAmount = 0f;
 			primaryScreenMenuParent.localPosition = Vector3.zero;
 			transitionScreenMenuParent.localPosition = Vector3.zero;

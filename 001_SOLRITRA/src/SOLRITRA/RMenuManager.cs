@@ -179,9 +179,10 @@ namespace SOLRITRA
             }
 
             // The setter fires TransitionEndedEvent only if a coroutine was interrupted
-            // mid-transition. Disabling stops this component's coroutines, so the flag has to be
+            // mid-transition. Disabling stops this component's coroutines, so the flags have to be
             // reset here.
             transitioning = false;
+            autoNavigating = false;
 
             navQueue.Clear();
 

@@ -68,10 +68,11 @@ namespace SOLRITRA {
 		// Global Methods //////
 
 		private void Awake() {
-			// Falls back to a camera on a parent object; without any camera the component disables
-			// itself before touching the screens.
+			// Falls back to a camera on a child object, since a parent camera would carry the
+			// screens along; without any camera the component disables itself before touching the
+			// screens.
 			if (guiCamera == null) {
-				guiCamera = GetComponentInParent<Camera>();
+				guiCamera = GetComponentInChildren<Camera>();
 			}
 
 			if (guiCamera == null) {
@@ -98,6 +99,15 @@ namespace SOLRITRA {
 		/// Clears any push-back and camera offset so re-enabling starts from the resting layout.
 		/// </summary>
 		private void OnDisable() {
+			// Nothing was set up if Awake found no camera.
+			if (cameraTransform == null) {
+				return;
+			}
+			// Disabling stops a running transition or push, so their flags and the transition
+			// canvas are cleared too.
+			transitioning = false;
+			transitionScreenCanvas.enabled = false;
+			pushingScreen = false;
 			currentPushAmount = 0f;
 			primaryScreenMenuParent.localPosition = Vector3.zero;
 			transitionScreenMenuParent.localPosition = Vector3.zero;
