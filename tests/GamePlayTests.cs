@@ -75,8 +75,9 @@ public class GamePlayTests
 	public void G10_TheFinishPaysOnceUnlocksTheNextLevelAndRunsTheCompleteSequence()
 	{
 		Level(3, ("totalLevels", 3), ("UserCash", 100));
-		Do("click Start", "enter Vehicle1 Finish", "enter Vehicle1 Finish");
+		Do("click Start", "enter Vehicle1 Finish", "enter Vehicle1 Finish", "enter Vehicle1 Fail");
 		Assert.Equal(1600, Play.Pref("UserCash"));
+		Assert.False(Play.Shown("FailImage"));
 		Assert.Equal("1500", Text("RewardText"));
 		Assert.Equal(4, Play.Pref("totalLevels"));
 		Assert.True(Play.Shown("CompleteImage"));
@@ -99,7 +100,7 @@ public class GamePlayTests
 	public void G10_FinalPositionShowsParticlesAndCompletesTwoSecondsLater_ReplayUnlocksNothing()
 	{
 		Level(2, ("totalLevels", 5));
-		Do("click Start", "enter Vehicle1 FinalPosition");
+		Do("click Start", "enter Vehicle1 FinalPosition", "enter Vehicle1 FinalPosition");
 		Assert.False(Play.Get<EVP.VehicleCameraController>("Main Camera").enabled);
 		Assert.True(Play.Shown("FinishParticles"));
 		Do("wait 1.8");
@@ -116,12 +117,14 @@ public class GamePlayTests
 	public void G11_TheFailColliderEndsTheGameOnceAndStopsTheBikeCamera()
 	{
 		Level(1);
-		Do("click Start", "enter Vehicle1 Fail", "enter Vehicle1 Fail");
+		Do("click Start", "enter Vehicle1 Fail", "enter Vehicle1 Fail", "enter Vehicle1 Finish");
 		Assert.False(Play.Get<BikeCamera>("Main Camera").enabled);
+		Assert.False(Play.Shown("CompleteImage"));
 		Assert.True(Play.Shown("FailImage"));
 		Assert.False(Play.Shown("PauseButton"));
 		Assert.Single(Do("wait 4"), "ad: interstitial shown");
 		Assert.True(Play.Shown("GameFailDialog"));
+		Assert.False(Play.Shown("GameCompleteDialog"));
 		Assert.Equal(0, Play.Pref("UserCash"));
 	}
 
@@ -199,13 +202,14 @@ public class GamePlayTests
 	}
 
 	[Fact]
-	public void G15_ParachuteWeakensGravityThenDropsTheTransformerAndMovesTheFollowCamera()
+	public void G15_ParachuteWeakensGravityFor0_3sThenDropsTheTransformerAndMovesTheFollowCamera()
 	{
 		Level(1);
 		Do("click Start", "click ParachuteButton", "wait 0.2");
 		Assert.Equal(new Vector3(0, -1, 0), Physics.gravity);
 		Assert.True(Play.Get<Rigidbody>("transformer").isKinematic);
 		Do("wait 0.1");
+		Assert.Equal(new Vector3(0, -9.81f, 0), Physics.gravity);
 		Assert.False(Play.Get<Rigidbody>("transformer").isKinematic);
 		var follow = Play.Get<EVP.VehicleCameraController>("Main Camera").smoothFollowSettings;
 		Assert.Equal((5f, 12f, 0.2f, 120f), (follow.distance, follow.height, follow.viewHeightRatio, follow.heightDamping));

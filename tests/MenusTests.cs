@@ -216,6 +216,12 @@ public class MenusTests : IDisposable
 		Play.Do("click ActivateExtras", "click DeactivateBonus");
 		Assert.Equal("011", status());
 		Assert.Equal(new[] { "Shop:turn" }, Steps(1.2f, "click ArrowLeft"));
+		// Inverted, the group name button is usable only while no menu of the group is active.
+		Play.Get<menus::SOLRITRA.NavigationCommands.RNC_ButtonStatusFromGroupNameStatus>("StatusByGroupName").invert = true;
+		Play.Do("click DeactivateGroup3");
+		Assert.Equal("000", status());
+		Play.Do("click DeactivateExtras");
+		Assert.Equal("001", status());
 	}
 
 	[Fact]

@@ -152,6 +152,9 @@ public class GameplayScript : MonoBehaviour {
 	}
 
 	public void ShowGameOver(){ 
+		// A level that has already ended, by a finish or an earlier fail, is not failed again.
+		if(isGameComplete)
+			return;
 		isGameComplete=true;
 		HideGameButtons();
 		failimg.SetActive(true);
@@ -160,9 +163,11 @@ public class GameplayScript : MonoBehaviour {
 	/// <summary>
 	/// The reward is 500 times the level number, so level 3 pays 1500. totalLevels goes up only
 	/// when the finished level is the highest unlocked one, so replaying an earlier level unlocks
-	/// nothing new.
+	/// nothing new. A level that has already ended, by a fail or an earlier finish, pays nothing.
 	/// </summary>
 	public void ShowGameComplete(){
+		if(isGameComplete)
+			return;
 		int total=PlayerPrefs.GetInt("totalLevels",1);
 		int current=PlayerPrefs.GetInt("CurrentLevel",1);
 		int cash=PlayerPrefs.GetInt("UserCash");
@@ -270,13 +275,14 @@ public class GameplayScript : MonoBehaviour {
 	}
 	public void parachuteOn() {
 		print("parachutOn");
-		// Weak gravity for 0.3 s, after which gravityOn turns physics back on for the
-		// "transformer" body. Physics.gravity is global and is not put back here.
+		// Weak gravity for 0.3 s, after which gravityOn puts the normal gravity back and turns
+		// physics back on for the "transformer" body.
 		Physics.gravity=new Vector3(0,-1,0);
 		Invoke("gravityOn",0.3f);
 	}
 
 	void gravityOn () {
+		Physics.gravity=new Vector3(0,-9.81f,0);
 		GameObject.Find("transformer").GetComponent<Rigidbody>().isKinematic = false;
 		FindObjectOfType<EVP.VehicleCameraController>().smoothFollowSettings.distance=5;
 		FindObjectOfType<EVP.VehicleCameraController>().smoothFollowSettings.height=12;

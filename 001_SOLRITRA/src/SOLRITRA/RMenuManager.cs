@@ -826,9 +826,8 @@ namespace SOLRITRA
                 // must be queued in this order.
                 if(activeMenu is SubRMenu && toPrimeIndex != primeIndex)
                 {
-                    // This runs while primeIndex still names the current primary, so
-                    // SubMenuDistance measures the right sub list.
-                    int mainDistance = SubMenuDistance(subIndex, -1);
+                    // This is measured in the current primary's sub list.
+                    int mainDistance = SubMenuDistance(primeIndex, subIndex, -1);
                     NavigationDirections mainDir = NavigationDirections.AltForward;
 
                     if (mainDistance < 0) mainDir = NavigationDirections.AltBack;
@@ -852,16 +851,14 @@ namespace SOLRITRA
                     }
                 }
 
-                if(toSubIndex != -1)
+                if(toSubIndex != -1 || toPrimeIndex == primeIndex)
                 {
                     // When the target shares the current primary, the descent starts from the
                     // present subIndex. Otherwise the earlier stages have already left the path at
                     // -1.
                     int mainDistance = toPrimeIndex == primeIndex ? subIndex : -1;
-                    // SubMenuDistance reads subMenus of primeIndex, which is still the current
-                    // primary and not toPrimeIndex. When the primaries differ, the count is taken
-                    // over the current primary's list.
-                    mainDistance = SubMenuDistance(mainDistance, toSubIndex);
+                    // The count is taken over the target primary's sub list.
+                    mainDistance = SubMenuDistance(toPrimeIndex, mainDistance, toSubIndex);
                     NavigationDirections mainDir = NavigationDirections.AltForward;
 
                     if (mainDistance < 0) mainDir = NavigationDirections.AltBack;
@@ -1066,6 +1063,7 @@ namespace SOLRITRA
             // Each pass consumes one queued direction. MoveInDirection may append more while this
             // coroutine is yielding, so the loop keeps running until the queue drains, and a
             // single coroutine serves a burst of swipes.
+            RTransitionOptions requestedOptions = transitionOptions;
             while (navQueue.Count > 0)
             {
                 // All the persistent index data must be preserved until the transition is completed
@@ -1085,6 +1083,7 @@ namespace SOLRITRA
                     screenManager.DisableRaycasting();
 
                     // Use default transition options based on whether the next menu is primary or sub-menu, in addition to the current menu type.
+                    transitionOptions = requestedOptions;
                     if(transitionOptions.transitionType == TransitionTypes.None && !transitionSettings.skipNavTransitions)
                     {
                        // With an extra open, the only possible step is the return move, so the
@@ -1597,7 +1596,7 @@ namespace SOLRITRA
                             // wrapping, going from 3 to 0 forward passes -1 then 0, which is 2
                             // steps, while going back passes 2, 1 and 0, which is 3 steps, so the
                             // result is Forward.
-                            int forbackAlt = SubMenuDistance(fromSub, toSub, false);
+                            int forbackAlt = SubMenuDistance(fromPrime, fromSub, toSub, false);
 
                             if (forbackAlt < 0) navDir = NavigationDirections.AltBack;
                             else navDir = NavigationDirections.AltForward;
@@ -1727,17 +1726,16 @@ namespace SOLRITRA
         }
 
         /// <summary>
-        /// Calculates the distance between two points in the sub menu path for the currently active primary menu.
+        /// Calculates the distance between two points in the sub menu path of the given primary menu.
         /// </summary>
-        int SubMenuDistance(int startIndex, int endIndex, bool preferForward = true, bool includeDisabled = false)
+        int SubMenuDistance(int primaryIndex, int startIndex, int endIndex, bool preferForward = true, bool includeDisabled = false)
         {
-            // The sub path always belongs to the current primeIndex. The range is -1, standing for
-            // the primary, up to Count-1.
-            List<SubRMenu> subMenus = menuSettings.primaryMenus[primeIndex].subMenus;
+            // The sub path belongs to primaryIndex. The range is -1, standing for the primary, up
+            // to Count-1.
+            List<SubRMenu> subMenus = menuSettings.primaryMenus[primaryIndex].subMenus;
 
-            // With fewer than two sub-menus this returns 0, even though one sub-menu is still one
-            // step away from -1.
-            if (startIndex == endIndex || subMenus.Count < 2)
+            // Without sub-menus there is no distance to measure.
+            if (startIndex == endIndex || subMenus.Count < 1)
             {
                 return 0;
             }

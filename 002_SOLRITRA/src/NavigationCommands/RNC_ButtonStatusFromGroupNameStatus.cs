@@ -61,8 +61,8 @@ namespace SOLRITRA.NavigationCommands {
 			List<AbstractRMenu> temp = menuManager.GetMenus(groupName, true);
 
 			// With invert false the button is interactable when any menu in the group is active;
-			// with invert true, when any is inactive. An empty group always disables it.
-			if (temp.Exists(p => p.menuActive != invert)) {
+			// with invert true, when none is. An empty group disables it, or enables it inverted.
+			if (temp.Exists(p => p.menuActive) != invert) {
 				thisButton.interactable = true;
 			} else {
 				thisButton.interactable = false;
