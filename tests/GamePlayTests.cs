@@ -27,7 +27,7 @@ public class GamePlayTests
 	static readonly string[] Complete = { "click Start", "enter Vehicle1 Finish", "wait 4" };
 
 	[Fact]
-	public void G8_ALevelStartsFromCurrentLevelPausedUntilTheStartButton()
+	public void ALevelStartsFromCurrentLevelPausedUntilTheStartButton()
 	{
 		Level(4);
 		Assert.Equal(Enumerable.Range(1, 10).Select(i => i == 4).ToArray(),
@@ -48,7 +48,7 @@ public class GamePlayTests
 	}
 
 	[Fact]
-	public void G9_CountdownShowsPaddedMinutesSecondsAndTheTimeoutEndsInTheFailDialog()
+	public void CountdownShowsPaddedMinutesSecondsAndTheTimeoutEndsInTheFailDialog()
 	{
 		Level(1);
 		Do("click Start");
@@ -72,7 +72,7 @@ public class GamePlayTests
 	}
 
 	[Fact]
-	public void G10_TheFinishPaysOnceUnlocksTheNextLevelAndRunsTheCompleteSequence()
+	public void TheFinishPaysOnceUnlocksTheNextLevelAndRunsTheCompleteSequence()
 	{
 		Level(3, ("totalLevels", 3), ("UserCash", 100));
 		Do("click Start", "enter Vehicle1 Finish", "enter Vehicle1 Finish", "enter Vehicle1 Fail");
@@ -97,7 +97,7 @@ public class GamePlayTests
 	}
 
 	[Fact]
-	public void G10_FinalPositionShowsParticlesAndCompletesTwoSecondsLater_ReplayUnlocksNothing()
+	public void FinalPositionShowsParticlesAndCompletesTwoSecondsLater_ReplayUnlocksNothing()
 	{
 		Level(2, ("totalLevels", 5));
 		Do("click Start", "enter Vehicle1 FinalPosition", "enter Vehicle1 FinalPosition");
@@ -114,7 +114,7 @@ public class GamePlayTests
 	}
 
 	[Fact]
-	public void G11_TheFailColliderEndsTheGameOnceAndStopsTheBikeCamera()
+	public void TheFailColliderEndsTheGameOnceAndStopsTheBikeCamera()
 	{
 		Level(1);
 		Do("click Start", "enter Vehicle1 Fail", "enter Vehicle1 Fail", "enter Vehicle1 Finish");
@@ -129,7 +129,7 @@ public class GamePlayTests
 	}
 
 	[Fact]
-	public void G12_CompleteDialogNextHomeRestart_NextAfterLevel10GoesHome()
+	public void CompleteDialogNextHomeRestart_NextAfterLevel10GoesHome()
 	{
 		Level(5);
 		Assert.Contains("refused: CompleteNext is inactive", Do("click CompleteNext"));
@@ -151,7 +151,7 @@ public class GamePlayTests
 	}
 
 	[Fact]
-	public void G13_FailDialogRestartsOrGoesHomeWithTheUnityAdWhenReady()
+	public void FailDialogRestartsOrGoesHomeWithTheUnityAdWhenReady()
 	{
 		Level(1);
 		Do("click Start", "enter Vehicle1 Fail", "wait 4");
@@ -174,7 +174,7 @@ public class GamePlayTests
 	}
 
 	[Fact]
-	public void G14_PauseFreezesTimeWithAnAdAndTheDialog_ResumeRestartHomeAndSound()
+	public void PauseFreezesTimeWithAnAdAndTheDialog_ResumeRestartHomeAndSound()
 	{
 		Level(1);
 		Do("click Start", "wait 1");
@@ -202,7 +202,7 @@ public class GamePlayTests
 	}
 
 	[Fact]
-	public void G15_ParachuteWeakensGravityFor0_3sThenDropsTheTransformerAndMovesTheFollowCamera()
+	public void ParachuteWeakensGravityFor0_3sThenDropsTheTransformerAndMovesTheFollowCamera()
 	{
 		Level(1);
 		Do("click Start", "click ParachuteButton", "wait 0.2");
@@ -216,7 +216,7 @@ public class GamePlayTests
 	}
 
 	[Fact]
-	public void G16_PickupsRefillGaugesCountCoinsComeBack_CheckPointsOpenTheGateAndTimeThePlayer()
+	public void PickupsRefillGaugesCountCoinsComeBack_CheckPointsOpenTheGateAndTimeThePlayer()
 	{
 		Level(1);
 		Do("click Start", "wait 10");
@@ -250,7 +250,7 @@ public class GamePlayTests
 	}
 
 	[Fact]
-	public void G17_TheHeroSteersSidewaysAndIsLevelledWhenNotSteering()
+	public void TheHeroSteersSidewaysAndIsLevelledWhenNotSteering()
 	{
 		Level(1);
 		Transform hero = Play.Obj("Hero").transform;
@@ -263,7 +263,7 @@ public class GamePlayTests
 	}
 
 	[Fact]
-	public void G18_NextCameraCyclesTheThreeCamerasAndNamesTheActiveOne()
+	public void NextCameraCyclesTheThreeCamerasAndNamesTheActiveOne()
 	{
 		Level(1);
 		string[] names = { "FollowCamera", "SideCamera", "TopCamera", "FollowCamera" };
@@ -276,7 +276,7 @@ public class GamePlayTests
 	}
 
 	[Fact]
-	public void G19_ATapOnTheBoxEnablesTheGliderATapElsewhereDoesNot()
+	public void ATapOnTheBoxEnablesTheGliderATapElsewhereDoesNot()
 	{
 		Level(1);
 		var glider = Play.Get<HeroFlyingScript>("Glider");
@@ -287,7 +287,7 @@ public class GamePlayTests
 	}
 
 	[Fact]
-	public void G20_APressRunsTheEventInsideTheBoundsOrOutsideThemForOutside()
+	public void APressRunsTheEventInsideTheBoundsOrOutsideThemForOutside()
 	{
 		Level(1);
 		Do("pointer TapToSwitchCamera 600 100");
@@ -301,7 +301,7 @@ public class GamePlayTests
 	}
 
 	[Fact]
-	public void G21_AClickOnTheGroundPutsTheTarget1_5AboveTheHitPoint()
+	public void AClickOnTheGroundPutsTheTarget1_5AboveTheHitPoint()
 	{
 		Level(1);
 		Transform target = Play.Obj("Target").transform;
@@ -315,7 +315,7 @@ public class GamePlayTests
 	}
 
 	[Fact]
-	public void G22_APointerClickOnLevelResetReloadsTheScene()
+	public void APointerClickOnLevelResetReloadsTheScene()
 	{
 		Level(2);
 		Do("click Start", "enter Vehicle1 Coin1");
@@ -326,7 +326,7 @@ public class GamePlayTests
 	}
 
 	[Fact]
-	public void G23_TheMenuUIIsMadeOnce_ItsButtonsUnpauseAndLoadMainMenuOrOpenThePage()
+	public void TheMenuUIIsMadeOnce_ItsButtonsUnpauseAndLoadMainMenuOrOpenThePage()
 	{
 		Level(1);
 		Assert.Equal(new[] { "MenuUI(Clone)" }, Host.Roots().Select(g => g.name).Where(n => n.StartsWith("MenuUI")).ToArray());

@@ -7,7 +7,7 @@ using Xunit;
 public class MainMenuTests
 {
 	[Fact]
-	public void G1_MainMenuOpensWithAdsAndTheLogoFadesAway()
+	public void MainMenuOpensWithAdsAndTheLogoFadesAway()
 	{
 		Play.Start("MainMenu");
 		Assert.True(Play.Shown("MainMenuButtons"));
@@ -25,7 +25,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void G1_RatePromptComesEveryThirdVisitUntilRated()
+	public void RatePromptComesEveryThirdVisitUntilRated()
 	{
 		Play.Start("MainMenu");
 		bool[] prompts = new bool[7];
@@ -43,7 +43,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void G2_LikeStoresTheRatingAndOpensTheStoreLaterJustCloses()
+	public void LikeStoresTheRatingAndOpensTheStoreLaterJustCloses()
 	{
 		Play.Start("MainMenu", ("ShowRateDialog", 3));
 		Assert.True(Play.Shown("RateUsDialog"));
@@ -63,7 +63,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void G3_EscapeOrQuitShowsAnAdAndTheExitDialogYesQuitsNoCloses()
+	public void EscapeOrQuitShowsAnAdAndTheExitDialogYesQuitsNoCloses()
 	{
 		Play.Start("MainMenu");
 		var output = Play.Do("key Escape");
@@ -79,7 +79,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void G3_WithoutAUnityAdTheInterstitialShows()
+	public void WithoutAUnityAdTheInterstitialShows()
 	{
 		Play.Start("MainMenu");
 		typeof(UnityEngine.Advertisements.Advertisement).GetField("initialized", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, false);
@@ -89,14 +89,14 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void G4_MoreAppsOpensTheDeveloperPage()
+	public void MoreAppsOpensTheDeveloperPage()
 	{
 		Play.Start("MainMenu");
 		Assert.Contains(Play.Do("click MoreApps"), l => l.StartsWith("url: ") && l.Contains("/dev?id="));
 	}
 
 	[Fact]
-	public void G5_PlayShowsLevelSelectionAndEasesTheCameraToCamPos()
+	public void PlayShowsLevelSelectionAndEasesTheCameraToCamPos()
 	{
 		Play.Start("MainMenu");
 		Play.Do("click Play");
@@ -113,7 +113,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void G6_LevelSelectionLocksPlaysAndGoesBack()
+	public void LevelSelectionLocksPlaysAndGoesBack()
 	{
 		Play.Start("MainMenu", ("totalLevels", 3));
 		Play.Do("click Play");
@@ -136,7 +136,7 @@ public class MainMenuTests
 	}
 
 	[Fact]
-	public void G7_AVehicleInTheSelectorBecomesCurrentWithItsLockAndPrice()
+	public void AVehicleInTheSelectorBecomesCurrentWithItsLockAndPrice()
 	{
 		Play.Start("MainMenu", ("Bus3Status", 1));
 		Play.Do("enter Bus2 Selector");

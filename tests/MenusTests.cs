@@ -66,7 +66,7 @@ public class MenusTests : IDisposable
 	}
 
 	[Fact]
-	public void M1_TheSystemFadesInClosesWithAFadeAndOpenBringsItBack()
+	public void TheSystemFadesInClosesWithAFadeAndOpenBringsItBack()
 	{
 		Play.Start("Menus");
 		Assert.Contains("log: menu system opened", Host.Log);
@@ -95,7 +95,7 @@ public class MenusTests : IDisposable
 	}
 
 	[Fact]
-	public void M2_ArrowsAndSwipesWrapEnterAndLeaveSubMenusAndQueueInOrder()
+	public void ArrowsAndSwipesWrapEnterAndLeaveSubMenusAndQueueInOrder()
 	{
 		Open();
 		Assert.Equal("LR", Arrows());
@@ -114,7 +114,7 @@ public class MenusTests : IDisposable
 	}
 
 	[Fact]
-	public void M3_GoToMenuInItsFourFormsAndTheFixedOneReachTheMenuAndComeToRest()
+	public void GoToMenuInItsFourFormsAndTheFixedOneReachTheMenuAndComeToRest()
 	{
 		Open();
 		foreach (var (button, step) in new[] { ("GoToAuto", "Options:turn"), ("GoToNone", "ShopArmor:cut"),
@@ -126,15 +126,15 @@ public class MenusTests : IDisposable
 	}
 
 	[Fact]
-	public void M4_AutoNavGoesThroughTheMenusBetweenEachStepWithItsOwnTransition()
+	public void AutoNavGoesThroughTheMenusBetweenEachStepWithItsOwnTransition()
 	{
 		Open();
-		// Into another column's third sub menu (slip 4); with no options given, the primary step turns and
-		// the sub menu steps move straight (slip 6).
+		// Into another column's third sub menu; with no options given, the primary step turns and
+		// the sub menu steps move straight.
 		Assert.Equal(new[] { "Shop:turn", "ShopWeapons:move", "ShopArmor:move", "ShopItems:move" }, Steps(3.5f, "click AutoNav"));
-		// From a sub menu back to its own primary (slip 5).
+		// From a sub menu back to its own primary.
 		Assert.Equal(new[] { "ShopArmor:turn", "ShopWeapons:turn", "Shop:turn" }, Steps(3.5f, "click AutoNavRotate"));
-		// To the only sub menu of another column (slip 3).
+		// To the only sub menu of another column.
 		Assert.Equal(new[] { "Options:move", "OptionsAudio:move" }, Steps(2.5f, "click AutoNavStraight"));
 		Assert.True(AtRest());
 		// Turned off in the middle of a run and opened again, the system takes moves again.
@@ -147,7 +147,7 @@ public class MenusTests : IDisposable
 	}
 
 	[Fact]
-	public void M5_HomeAndBackButtonsShowOnlyWhenTheyCanAct()
+	public void HomeAndBackButtonsShowOnlyWhenTheyCanAct()
 	{
 		Open();
 		Assert.False(Usable("BackToDefault"));
@@ -171,7 +171,7 @@ public class MenusTests : IDisposable
 	}
 
 	[Fact]
-	public void M6_AnExtraMenuOpensOverTheActiveMenuAndClosesByButtonOrByInput()
+	public void AnExtraMenuOpensOverTheActiveMenuAndClosesByButtonOrByInput()
 	{
 		Open();
 		Assert.Equal(new[] { "ExtraMenu:arc" }, Steps(1.2f, "click ExtraOpen"));
@@ -191,7 +191,7 @@ public class MenusTests : IDisposable
 	}
 
 	[Fact]
-	public void M7_MenuStatesByMenuGroupIDAndGroupNameChangeNavigationAndTheStatusButtons()
+	public void MenuStatesByMenuGroupIDAndGroupNameChangeNavigationAndTheStatusButtons()
 	{
 		// Group 3 is Bonus and OptionsAudio, group "Extras" is ShopItems and Bonus; the three status
 		// buttons (by Bonus, by group 3, by "Extras") lead to Bonus.
@@ -225,7 +225,7 @@ public class MenusTests : IDisposable
 	}
 
 	[Fact]
-	public void M8_TheNavCanvasHidesWhileClosedOrMovingAndTheOverlayLocksNavigation()
+	public void TheNavCanvasHidesWhileClosedOrMovingAndTheOverlayLocksNavigation()
 	{
 		Play.Start("Menus");
 		Canvas nav = Play.Get<Canvas>("NavCanvas");
@@ -253,7 +253,7 @@ public class MenusTests : IDisposable
 	}
 
 	[Fact]
-	public void M9_EveryTransitionTypeEndsOnTheNewMenuAtRestAndPushBackMovesTheMenus()
+	public void EveryTransitionTypeEndsOnTheNewMenuAtRestAndPushBackMovesTheMenus()
 	{
 		Open();
 		var types = new[] { TransitionTypes.Linear, TransitionTypes.LinearAndSkip, TransitionTypes.Diagonal, TransitionTypes.DiagonalAndSkip,
@@ -292,7 +292,7 @@ public class MenusTests : IDisposable
 	}
 
 	[Fact]
-	public void M9_TheCanvasScalerSetsTheScreensScaleFactorAndPixelsPerUnitInItsThreeModes()
+	public void TheCanvasScalerSetsTheScreensScaleFactorAndPixelsPerUnitInItsThreeModes()
 	{
 		Open();
 		var scaler = (RCanvasScaler)typeof(RScreenManager).GetField("scalerSettings", BindingFlags.NonPublic | BindingFlags.Instance)
@@ -324,7 +324,7 @@ public class MenusTests : IDisposable
 	}
 
 	[Fact]
-	public void M10_GroupGettersFindMenusByIDAndByNameWithAndWithoutCase()
+	public void GroupGettersFindMenusByIDAndByNameWithAndWithoutCase()
 	{
 		Open();
 		RMenuManager m = Manager;
@@ -343,7 +343,7 @@ public class MenusTests : IDisposable
 	}
 
 	[Fact]
-	public void Slip1_AStraightTransitionGlidesOverItsWholeTime()
+	public void AStraightTransitionGlidesOverItsWholeTime()
 	{
 		// The sub menu move is straight in 0.5 s, down by the screen's height of 200.
 		Open();
@@ -356,7 +356,7 @@ public class MenusTests : IDisposable
 	}
 
 	[Fact]
-	public void Slip2_ARotationTurnsTheCameraAboutTheWorldAxisTheCanvasWasTurnedAbout()
+	public void ARotationTurnsTheCameraAboutTheWorldAxisTheCanvasWasTurnedAbout()
 	{
 		Open();
 		var rig = new GameObject("MenuRig");
@@ -370,7 +370,7 @@ public class MenusTests : IDisposable
 	}
 
 	[Fact]
-	public void Slip7_AWrapAroundScanThatComesBackToTheStartFindsNothing()
+	public void AWrapAroundScanThatComesBackToTheStartFindsNothing()
 	{
 		Open();
 		Manager.SetMenuState(false, Play.Get<PrimaryRMenu>("Shop"));
