@@ -75,9 +75,9 @@ public class CurrentBusScript : MonoBehaviour {
         }
     }
 
-    void VehicleStatus(int VehicleStatus) {
+    void VehicleStatus(int vehicle) {
         // The key is built from the number, so vehicle 2 reads "Bus2Status"; an unset key reads as
         // 0.
-        statusVehicle = PlayerPrefs.GetInt("Bus" + VehicleStatus + "Status");
+        statusVehicle = PlayerPrefs.GetInt("Bus" + vehicle + "Status");
     }
 }

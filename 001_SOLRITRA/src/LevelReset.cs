@@ -2,12 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using UnityEngine.EventSystems;
 
-public class LevelReset : MonoBehaviour, IEventSystemHandler, IPointerClickHandler
+public class LevelReset : MonoBehaviour, IPointerClickHandler
 {
-    public LevelReset()
-    {
-    }
-
     public void OnPointerClick(PointerEventData data)
     {
         // Reloads the scene at index 0 among loaded scenes, by its path.

@@ -19,7 +19,7 @@ public class MainMenuScriptNew : MonoBehaviour {
 			obj.SetActive(false);
 		}
 		// The logo fades over 5 s and is disabled when the fade ends.
-		logoImage.GetComponent<Image>().CrossFadeAlpha(0.0f,5.0f,false);
+		logoImage.CrossFadeAlpha(0.0f,5.0f,false);
 		Invoke("logoimageFalse",5f);
 	}
 

@@ -39,7 +39,7 @@ public class MiscellaneousScrpt : MonoBehaviour {
 		IsNitro=false;
 		ctrl=c1trl.GetComponent<controlHub>();
 
-		CheckPoints=GameObject.Find("CheckPoints").gameObject;
+		CheckPoints=GameObject.Find("CheckPoints");
 	}
 	
 	void Update () {
