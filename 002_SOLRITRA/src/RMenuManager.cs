@@ -698,16 +698,16 @@ namespace SOLRITRA
                     // extra opened along the Alt axis and from a sub menu along the Main axis.
                     // Clearing the Forward bits leaves the Back direction, and clearing the Back
                     // bits leaves Forward. This must mirror the masks in ExtraMenuTransitions.
-                    NavigationDirections newDir = NavigationDirections.Alt;
+                    NavigationDirections returnDirection = NavigationDirections.Alt;
                     if (activeMenu is SubRMenu)
-                        newDir = NavigationDirections.Main;
+                        returnDirection = NavigationDirections.Main;
 
                     if (currentExtra.transitionDirection == ExtraRMenu.Direction.Forward)
-                        newDir &= ~(NavigationDirections.AltForward | NavigationDirections.MainForward);
+                        returnDirection &= ~NavigationDirections.Forward;
                     else
-                        newDir &= ~(NavigationDirections.AltBack | NavigationDirections.MainBack);
+                        returnDirection &= ~NavigationDirections.Back;
 
-                    if (navDirection == newDir)
+                    if (navDirection == returnDirection)
                         return true;
                     else
                         return false;
@@ -926,50 +926,50 @@ namespace SOLRITRA
             if (!CanNavigateToMenu(menu))
                 return false;
 
-            int pIndex = -1;
-            int sIndex = -1;
+            int toPrimeIndex = -1;
+            int toSubIndex = -1;
 
-            if (FindMenuInNavigationSystem(menu, false, out pIndex, out sIndex))
+            if (FindMenuInNavigationSystem(menu, false, out toPrimeIndex, out toSubIndex))
             {
                 // Leaving a sub menu for another column first queues moves back to this column's
                 // primary, measured from subIndex to -1. The primary moves after that then start
                 // from a primary menu, which the subToNextPrimary check requires.
-                if ((activeMenu is SubRMenu) && (pIndex != primeIndex))
+                if ((activeMenu is SubRMenu) && (toPrimeIndex != primeIndex))
                 {
-                    int num = SubMenuDistance(primeIndex, subIndex, -1);
+                    int subDistance = SubMenuDistance(primeIndex, subIndex, -1);
                     NavigationDirections direction = NavigationDirections.AltForward;
-                    if (num < 0)
+                    if (subDistance < 0)
                         direction = NavigationDirections.AltBack;
-                    for (int i = 0; i < Mathf.Abs(num); i++)
+                    for (int i = 0; i < Mathf.Abs(subDistance); i++)
                         navQueue.Add(direction);
                 }
 
-                if (pIndex != primeIndex)
+                if (toPrimeIndex != primeIndex)
                 {
-                    int num = PrimeMenuDistance(primeIndex, pIndex);
+                    int primeDistance = PrimeMenuDistance(primeIndex, toPrimeIndex);
                     NavigationDirections direction = NavigationDirections.MainForward;
-                    if (num < 0)
+                    if (primeDistance < 0)
                         direction = NavigationDirections.MainBack;
-                    for (int i = 0; i < Mathf.Abs(num); i++)
+                    for (int i = 0; i < Mathf.Abs(primeDistance); i++)
                         navQueue.Add(direction);
                 }
 
-                if ((sIndex != -1) || (pIndex == primeIndex))
+                if ((toSubIndex != -1) || (toPrimeIndex == primeIndex))
                 {
                     int startIndex;
                     // When the target is in the current column, counting starts from the current
                     // sub index. Otherwise it starts from the primary slot, where the primary
                     // moves above will have left it.
-                    if (pIndex == primeIndex)
+                    if (toPrimeIndex == primeIndex)
                         startIndex = subIndex;
                     else
                         startIndex = -1;
 
-                    int num = SubMenuDistance(pIndex, startIndex, sIndex);
+                    int subDistance = SubMenuDistance(toPrimeIndex, startIndex, toSubIndex);
                     NavigationDirections direction = NavigationDirections.AltForward;
-                    if (num < 0)
+                    if (subDistance < 0)
                         direction = NavigationDirections.AltBack;
-                    for (int i = 0; i < Mathf.Abs(num); i++)
+                    for (int i = 0; i < Mathf.Abs(subDistance); i++)
                         navQueue.Add(direction);
                 }
 
@@ -1031,16 +1031,16 @@ namespace SOLRITRA
                     // Same return direction rule as in CanNavigateInDirection. When it matches,
                     // the target is the menu that was active beneath the extra, with unchanged
                     // indices, so TransitionToNextMenu only needs to hide the extra.
-                    NavigationDirections newDir = NavigationDirections.Alt;
+                    NavigationDirections returnDirection = NavigationDirections.Alt;
                     if (activeMenu is SubRMenu)
-                        newDir = NavigationDirections.Main;
+                        returnDirection = NavigationDirections.Main;
 
                     if (currentExtra.transitionDirection == ExtraRMenu.Direction.Forward)
-                        newDir &= ~(NavigationDirections.AltForward | NavigationDirections.MainForward);
+                        returnDirection &= ~NavigationDirections.Forward;
                     else
-                        newDir &= ~(NavigationDirections.AltBack | NavigationDirections.MainBack);
+                        returnDirection &= ~NavigationDirections.Back;
 
-                    if (direction == newDir)
+                    if (direction == returnDirection)
                     {
                         nextPrimaryIndex = primeIndex;
                         nextSubIndex = subIndex;
@@ -1444,9 +1444,9 @@ namespace SOLRITRA
             if (menu == null)
             {
                 if (currentExtra.transitionDirection == ExtraRMenu.Direction.Forward)
-                    direction &= ~(NavigationDirections.AltForward | NavigationDirections.MainForward);
+                    direction &= ~NavigationDirections.Forward;
                 else
-                    direction &= ~(NavigationDirections.AltBack | NavigationDirections.MainBack);
+                    direction &= ~NavigationDirections.Back;
 
                 // When closing, activeMenu was hidden while the extra was open, so it is re-shown
                 // on the transition screen before the animation starts.
@@ -1456,9 +1456,9 @@ namespace SOLRITRA
             else
             {
                 if (menu.transitionDirection == ExtraRMenu.Direction.Forward)
-                    direction &= ~(NavigationDirections.AltBack | NavigationDirections.MainBack);
+                    direction &= ~NavigationDirections.Back;
                 else
-                    direction &= ~(NavigationDirections.AltForward | NavigationDirections.MainForward);
+                    direction &= ~NavigationDirections.Forward;
 
                 screenManager.SetToTransitionScreen(menu.transform);
                 menu.gameObject.SetActive(true);
