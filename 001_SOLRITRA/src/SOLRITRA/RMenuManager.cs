@@ -611,19 +611,19 @@ namespace SOLRITRA
                     return false;
 
                 // Get the opposite direction of what the extra menu lead with, based on whether the current menu is a primary or sub-menu.
-                NavigationDirections options = NavigationDirections.Alt;
+                NavigationDirections returnDirection = NavigationDirections.Alt;
                 if (activeMenu is SubRMenu)
-                    options = NavigationDirections.Main;
+                    returnDirection = NavigationDirections.Main;
 
                 // Since there can only be one navigation direction, the opposite direction of the extra menu is just the main direction
                 // of whichever menu type it is, plus the appropriate forward or back designation based on the transition direction.
                     if (currentExtra.transitionDirection == ExtraRMenu.Direction.Forward)
-                        options = options & (~NavigationDirections.Forward);
+                        returnDirection = returnDirection & (~NavigationDirections.Forward);
                     else
-                        options = options & (~NavigationDirections.Back);
+                        returnDirection = returnDirection & (~NavigationDirections.Back);
 
                 // If the current menu was reached via the main path, it will take the user to the first menu in the SUB path, and vice-versa.
-                if (navDirection == options) return true;
+                if (navDirection == returnDirection) return true;
                 else return false;
 
                 // If the user is trying to get back to the major or minor menu path, they can't, because the extra menu just holds its own history.
@@ -827,14 +827,14 @@ namespace SOLRITRA
                 if(activeMenu is SubRMenu && toPrimeIndex != primeIndex)
                 {
                     // This is measured in the current primary's sub list.
-                    int mainDistance = SubMenuDistance(primeIndex, subIndex, -1);
-                    NavigationDirections mainDir = NavigationDirections.AltForward;
+                    int subDistance = SubMenuDistance(primeIndex, subIndex, -1);
+                    NavigationDirections subDir = NavigationDirections.AltForward;
 
-                    if (mainDistance < 0) mainDir = NavigationDirections.AltBack;
+                    if (subDistance < 0) subDir = NavigationDirections.AltBack;
 
-                    for(int i = 0; i < Mathf.Abs(mainDistance); i++)
+                    for(int i = 0; i < Mathf.Abs(subDistance); i++)
                     {
-                        navQueue.Add(mainDir);
+                        navQueue.Add(subDir);
                     }
                 }
 
@@ -856,16 +856,16 @@ namespace SOLRITRA
                     // When the target shares the current primary, the descent starts from the
                     // present subIndex. Otherwise the earlier stages have already left the path at
                     // -1.
-                    int mainDistance = toPrimeIndex == primeIndex ? subIndex : -1;
+                    int subDistance = toPrimeIndex == primeIndex ? subIndex : -1;
                     // The count is taken over the target primary's sub list.
-                    mainDistance = SubMenuDistance(toPrimeIndex, mainDistance, toSubIndex);
-                    NavigationDirections mainDir = NavigationDirections.AltForward;
+                    subDistance = SubMenuDistance(toPrimeIndex, subDistance, toSubIndex);
+                    NavigationDirections subDir = NavigationDirections.AltForward;
 
-                    if (mainDistance < 0) mainDir = NavigationDirections.AltBack;
+                    if (subDistance < 0) subDir = NavigationDirections.AltBack;
 
-                    for (int i = 0; i < Mathf.Abs(mainDistance); i++)
+                    for (int i = 0; i < Mathf.Abs(subDistance); i++)
                     {
-                        navQueue.Add(mainDir);
+                        navQueue.Add(subDir);
                     }
                 }
 
@@ -923,19 +923,19 @@ namespace SOLRITRA
                     return null;
 
                 // Get the opposite direction of what the extra menu lead with, based on whether the current menu is a primary or sub-menu.
-                NavigationDirections options = NavigationDirections.Alt;
+                NavigationDirections returnDirection = NavigationDirections.Alt;
                 if (activeMenu is SubRMenu)
-                    options = NavigationDirections.Main;
+                    returnDirection = NavigationDirections.Main;
 
                 // Since there can only be one navigation direction, the opposite direction of the extra menu is just the main direction
                 // of whichever menu type it is, plus the appropriate forward or back designation based on the transition direction.
                 if (currentExtra.transitionDirection == ExtraRMenu.Direction.Forward)
-                    options = options & (~NavigationDirections.Forward);
+                    returnDirection = returnDirection & (~NavigationDirections.Forward);
                 else
-                    options = options & (~NavigationDirections.Back);
+                    returnDirection = returnDirection & (~NavigationDirections.Back);
 
                 // If the current menu was reached via the main path, it will take the user to the first menu in the SUB path, and vice-versa.
-                if (direction == options)
+                if (direction == returnDirection)
                 {
                     nextPrimaryIndex = primeIndex;
                     nextSubIndex = subIndex;
@@ -1435,14 +1435,14 @@ namespace SOLRITRA
 
             // Primary menus are matched only against the primary list and others only against sub
             // lists, so a menu never matches at the wrong level.
-            bool priSearch = (menu is PrimaryRMenu) ? true : false;
+            bool isPrimaryMenu = menu is PrimaryRMenu;
 
             for (int p = 0; p < menuSettings.primaryMenus.Count; p++)
             {
                 if (!includeInactive && !menuSettings.primaryMenus[p].menuActive)
                     continue;
 
-                if (priSearch)
+                if (isPrimaryMenu)
                 {
                     if (menu == menuSettings.primaryMenus[p]) return true;
                 }
@@ -1473,14 +1473,14 @@ namespace SOLRITRA
             if (menu == null)
                 return false;
 
-            bool priSearch = (menu is PrimaryRMenu) ? true : false;
+            bool isPrimaryMenu = menu is PrimaryRMenu;
 
             for (int p = 0; p < menuSettings.primaryMenus.Count; p++)
             {
                 if(!includeInactive && !menuSettings.primaryMenus[p].menuActive)
                     continue;
 
-                if (priSearch)
+                if (isPrimaryMenu)
                 {
                     if (menu == menuSettings.primaryMenus[p])
                     {
@@ -1557,9 +1557,9 @@ namespace SOLRITRA
                     // If the primary menus wrap, the transition must go the shortest path available
                     if (menuSettings.primaryMenuWrap)
                     {
-                        int forbackMain = PrimeMenuDistance(fromPrime, toPrime);
+                        int primeDistance = PrimeMenuDistance(fromPrime, toPrime);
 
-                        if (forbackMain < 0) navDir = NavigationDirections.MainBack;
+                        if (primeDistance < 0) navDir = NavigationDirections.MainBack;
                     }
                     // Otherwise, primary menus do not wrap, and it is safe to assume that if the target index is smaller than the current, we go back
                     else
@@ -1596,9 +1596,9 @@ namespace SOLRITRA
                             // wrapping, going from 3 to 0 forward passes -1 then 0, which is 2
                             // steps, while going back passes 2, 1 and 0, which is 3 steps, so the
                             // result is Forward.
-                            int forbackAlt = SubMenuDistance(fromPrime, fromSub, toSub, false);
+                            int subDistance = SubMenuDistance(fromPrime, fromSub, toSub, false);
 
-                            if (forbackAlt < 0) navDir = NavigationDirections.AltBack;
+                            if (subDistance < 0) navDir = NavigationDirections.AltBack;
                             else navDir = NavigationDirections.AltForward;
                         }
                         else
@@ -1802,7 +1802,7 @@ namespace SOLRITRA
             // Otherwise, we can just take the index difference, counting for disabled if as needed.
             else
             {
-                int primeCount = 0;
+                int subCount = 0;
                 if (endIndex > startIndex)
                 {
                     // Going forward from -1, the loop starts at 0, so -1 is never indexed. Going
@@ -1811,11 +1811,11 @@ namespace SOLRITRA
                     {
                         if (subMenus[i].menuActive || includeDisabled)
                         {
-                            ++primeCount;
+                            ++subCount;
                         }
                     }
 
-                    return primeCount;
+                    return subCount;
                 }
                 else
                 {
@@ -1823,11 +1823,11 @@ namespace SOLRITRA
                     {
                         if (i == -1 || subMenus[i].menuActive || includeDisabled)
                         {
-                            ++primeCount;
+                            ++subCount;
                         }
                     }
 
-                    return -1 * primeCount;
+                    return -1 * subCount;
                 }
             }
         }
@@ -1874,8 +1874,8 @@ namespace SOLRITRA
                         // Screen y grows upward, so an upward finger movement asks for the Down
                         // screen direction and the content follows the finger. The x axis is
                         // handled the same way.
-                        float check = Mathf.Sign(Input.mousePosition.y - swipeStartPos.y);
-                        if(check > 0)
+                        float sign = Mathf.Sign(Input.mousePosition.y - swipeStartPos.y);
+                        if(sign > 0)
                         {
                             this.MoveInDirection(ScreenDirections.Down);
                         }
@@ -1886,8 +1886,8 @@ namespace SOLRITRA
                     }
                     else if (XSwipe > YSwipe && XSwipe > minSwipe)
                     {
-                        float check = Mathf.Sign(Input.mousePosition.x - swipeStartPos.x);
-                        if (check > 0)
+                        float sign = Mathf.Sign(Input.mousePosition.x - swipeStartPos.x);
+                        if (sign > 0)
                         {
                             this.MoveInDirection(ScreenDirections.Left);
                         }

@@ -197,8 +197,7 @@ namespace SOLRITRA {
 			transitionScreenCanvasGroup.interactable = false;
 
 			// Menu Parent Setup //
-			GameObject menuHolderTransitionObj = Instantiate(menuHolderObj);
-			transitionScreenMenuParent = menuHolderTransitionObj.GetComponent<RectTransform>();
+			transitionScreenMenuParent = Instantiate(menuHolderObj).GetComponent<RectTransform>();
 			transitionScreenMenuParent.SetParent(transitionScreenTransform, false);
 		}
 
@@ -500,9 +499,9 @@ namespace SOLRITRA {
 
 				// For sideways turns the angle is a horizontal span, so it is converted to a
 				// vertical field of view for the camera.
-				float hFOV = ConvertHFOVtoVFOV(degrees);
-				Vector2 worldScreenSize = GetWorldScreenSize(hFOV, false);
-				guiCamera.fieldOfView = hFOV;
+				float vFOV = ConvertHFOVtoVFOV(degrees);
+				Vector2 worldScreenSize = GetWorldScreenSize(vFOV, false);
+				guiCamera.fieldOfView = vFOV;
 				FitWindowToScreen(primaryScreenCanvas, primaryScreenTransform, worldScreenSize);
 				FitWindowToScreen(transitionScreenCanvas, transitionScreenTransform, worldScreenSize);
 
@@ -598,13 +597,13 @@ namespace SOLRITRA {
 		private Vector2 GetWorldScreenSize(float degrees, bool doNotChangeFOV = false) {
 			float oldFOV = guiCamera.fieldOfView;
 			guiCamera.fieldOfView = degrees;
-			Vector3 topLeft = guiCamera.ViewportToWorldPoint(new Vector3(0f, 0f, viewDistance));
-			Vector3 topRight = guiCamera.ViewportToWorldPoint(new Vector3(1f, 0f, viewDistance));
-			Vector3 bottomLeft = guiCamera.ViewportToWorldPoint(new Vector3(0f, 1f, viewDistance));
+			Vector3 bottomLeft = guiCamera.ViewportToWorldPoint(new Vector3(0f, 0f, viewDistance));
+			Vector3 bottomRight = guiCamera.ViewportToWorldPoint(new Vector3(1f, 0f, viewDistance));
+			Vector3 topLeft = guiCamera.ViewportToWorldPoint(new Vector3(0f, 1f, viewDistance));
 			if (doNotChangeFOV) {
 				guiCamera.fieldOfView = oldFOV;
 			}
-			return new Vector2(Vector3.Distance(topLeft, topRight), Vector3.Distance(topLeft, bottomLeft));
+			return new Vector2(Vector3.Distance(bottomLeft, bottomRight), Vector3.Distance(bottomLeft, topLeft));
 		}
 
 		/// <summary>
@@ -612,10 +611,10 @@ namespace SOLRITRA {
 		/// aspect).
 		/// </summary>
 		private float ConvertHFOVtoVFOV(float degrees) {
-			float hFOV = degrees * Mathf.Deg2Rad;
-			float vFOV = Mathf.Tan(hFOV * 0.5f) / guiCamera.aspect;
-			float newHFOV = Mathf.Atan(vFOV) * 2f;
-			return newHFOV * Mathf.Rad2Deg;
+			float hFOVrad = degrees * Mathf.Deg2Rad;
+			float tanHalfVFOV = Mathf.Tan(hFOVrad * 0.5f) / guiCamera.aspect;
+			float vFOVrad = Mathf.Atan(tanHalfVFOV) * 2f;
+			return vFOVrad * Mathf.Rad2Deg;
 		}
 		
 	}

@@ -29,8 +29,7 @@ namespace SOLRITRA.NavigationCommands {
 		private void CheckStatus() {
 			var menus = menuManager.GetMenus(groupID);
 			// An empty group gives false, leaving the button non-interactable.
-			var result = menus.Exists(p => p.menuActive != invert);
-			if (result) {
+			if (menus.Exists(p => p.menuActive != invert)) {
 				thisButton.interactable = true;
 			} else {
 				thisButton.interactable = false;

@@ -32,11 +32,9 @@ namespace SOLRITRA.NavigationCommands
 			if(invertRelationship != menu.menuActive)
 			{
 				thisButton.interactable = true;
-				thisButton.interactable = true;
 			}
 			else
 			{
-				thisButton.interactable = false;
 				thisButton.interactable = false;
 			}
 		}
