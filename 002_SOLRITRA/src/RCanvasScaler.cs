@@ -184,80 +184,80 @@ namespace SOLRITRA {
 		/// </summary>
 		private void ApplyScalingFor_ScaleWithScreenSize(Canvas canvas) {
 			Vector2 screen = new Vector2(Screen.width, Screen.height);
-			float num = 0f;
+			float newScaleFactor = 0f;
 			switch (this.screenMatchMode)
 			{
 				case CanvasScaler.ScreenMatchMode.MatchWidthOrHeight:
 				{
 					// Working in log2 space makes the blend symmetric: with a 1600x600 screen
-					// against 800x600, a=1, b=0, and a match of 0.5 gives 2^0.5, about 1.41,
+					// against 800x600, logWidth=1, logHeight=0, and a match of 0.5 gives 2^0.5, about 1.41,
 					// rather than the linear 1.5.
-					float a = Mathf.Log(screen.x / this.referenceResolution.x, 2f);
-					float b = Mathf.Log(screen.y / this.referenceResolution.y, 2f);
+					float logWidth = Mathf.Log(screen.x / this.referenceResolution.x, 2f);
+					float logHeight = Mathf.Log(screen.y / this.referenceResolution.y, 2f);
 					// matchWidthOrHeight of 0 follows width only, 1 follows height only.
-					float p = Mathf.Lerp(a, b, this.matchWidthOrHeight);
-					num = Mathf.Pow(2f, p);
+					float logWeightedAverage = Mathf.Lerp(logWidth, logHeight, this.matchWidthOrHeight);
+					newScaleFactor = Mathf.Pow(2f, logWeightedAverage);
 					break;
 				}
 				case CanvasScaler.ScreenMatchMode.Expand:
 				{
 					// Expand takes the smaller ratio so the whole reference area fits on screen;
 					// e.g. 1600x600 gives min(2,1)=1.
-					num = Mathf.Min(screen.x / this.referenceResolution.x, screen.y / this.referenceResolution.y);
+					newScaleFactor = Mathf.Min(screen.x / this.referenceResolution.x, screen.y / this.referenceResolution.y);
 					break;
 				}
 				case CanvasScaler.ScreenMatchMode.Shrink:
 				{
 					// Shrink takes the larger ratio so the reference area fills the screen;
 					// 1600x600 gives max(2,1)=2.
-					num = Mathf.Max(screen.x / this.referenceResolution.x, screen.y / this.referenceResolution.y);
+					newScaleFactor = Mathf.Max(screen.x / this.referenceResolution.x, screen.y / this.referenceResolution.y);
 					break;
 				}
 			}
-			// If no match mode case runs, num stays 0 and the canvas gets a zero scale factor.
-			canvas.scaleFactor = num;
+			// If no match mode case runs, newScaleFactor stays 0 and the canvas gets a zero scale factor.
+			canvas.scaleFactor = newScaleFactor;
 			canvas.referencePixelsPerUnit = referencePixelsPerUnit;
 		}
 		private void ApplyScalingFor_ConstantPhysicalSize(Canvas canvas) {
-			float num = Screen.dpi;
+			float currentDpi = Screen.dpi;
 			// Screen.dpi reports 0 when the DPI is unknown, so the configured fallback is used
 			// instead.
-			float num2 = (num == 0f) ? this.fallbackScreenDPI : num;
-			float d = 1f;
-			// d is units per inch, so dividing DPI by it gives pixels per unit: 96 DPI in points
+			float dpi = (currentDpi == 0f) ? this.fallbackScreenDPI : currentDpi;
+			float unitsPerInch = 1f;
+			// Dividing the DPI by the units per inch gives pixels per unit: 96 DPI in points
 			// is 96/72, about 1.33.
 			switch (this.physicalUnit)
 			{
 				case CanvasScaler.Unit.Centimeters:
 				{
-					d = 2.54f;
+					unitsPerInch = 2.54f;
 					break;
 				}
 				case CanvasScaler.Unit.Millimeters:
 				{
-					d = 25.4f;
+					unitsPerInch = 25.4f;
 					break;
 				}
 				case CanvasScaler.Unit.Inches:
 				{
-					d = 1f;
+					unitsPerInch = 1f;
 					break;
 				}
 				case CanvasScaler.Unit.Points:
 				{
-					d = 72f;
+					unitsPerInch = 72f;
 					break;
 				}
 				case CanvasScaler.Unit.Picas:
 				{
-					d = 6f;
+					unitsPerInch = 6f;
 					break;
 				}
 			}
 			// Scale factor is screen pixels per chosen physical unit.
-			canvas.scaleFactor = num2 / d;
+			canvas.scaleFactor = dpi / unitsPerInch;
 			// Adjusts sprite density to match: 100 * 72 / 96 = 75 with the defaults.
-			canvas.referencePixelsPerUnit = this.referencePixelsPerUnit * d / this.defaultSpriteDPI;
+			canvas.referencePixelsPerUnit = this.referencePixelsPerUnit * unitsPerInch / this.defaultSpriteDPI;
 		}
 		#endregion
 

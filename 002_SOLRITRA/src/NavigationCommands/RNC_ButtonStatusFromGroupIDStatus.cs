@@ -43,11 +43,9 @@ namespace SOLRITRA.NavigationCommands
 			if (menus.Exists(p => p.menuActive != invert))
 			{
 				thisButton.interactable = true;
-				thisButton.interactable = true;
 			}
 			else
 			{
-				thisButton.interactable = false;
 				thisButton.interactable = false;
 			}
 		}

@@ -58,11 +58,11 @@ namespace SOLRITRA.NavigationCommands {
 		#region private
 
 		private void CheckStatus() {
-			List<AbstractRMenu> temp = menuManager.GetMenus(groupName, true);
+			List<AbstractRMenu> menus = menuManager.GetMenus(groupName, true);
 
 			// With invert false the button is interactable when any menu in the group is active;
 			// with invert true, when none is. An empty group disables it, or enables it inverted.
-			if (temp.Exists(p => p.menuActive) != invert) {
+			if (menus.Exists(p => p.menuActive) != invert) {
 				thisButton.interactable = true;
 			} else {
 				thisButton.interactable = false;
