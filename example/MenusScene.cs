@@ -1,4 +1,4 @@
-// The Menus scene, built from 002_SOLRITRA's real classes: the menu system with its camera under it, four
+// The Menus scene, built from SOLRITRA's real classes: the menu system with its camera under it, four
 // primary menus with their sub menus and an extra menu, and one button for every navigation command.
 extern alias menus;
 using menus::SOLRITRA;
