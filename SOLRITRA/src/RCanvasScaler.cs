@@ -190,8 +190,8 @@ namespace SOLRITRA {
 				case CanvasScaler.ScreenMatchMode.MatchWidthOrHeight:
 				{
 					// Working in log2 space makes the blend symmetric: with a 1600x600 screen
-					// against 800x600, logWidth=1, logHeight=0, and a match of 0.5 gives 2^0.5, about 1.41,
-					// rather than the linear 1.5.
+					// against 800x600, logWidth=1, logHeight=0, and a match of 0.5 gives 2^0.5,
+					// about 1.41, rather than the linear 1.5.
 					float logWidth = Mathf.Log(screen.x / this.referenceResolution.x, 2f);
 					float logHeight = Mathf.Log(screen.y / this.referenceResolution.y, 2f);
 					// matchWidthOrHeight of 0 follows width only, 1 follows height only.
